@@ -223,8 +223,8 @@ namespace NukeZombiesInvadeGroveStreet
                 this.Enemy15.IsOnlyDamagedByPlayer = true;
                 this.Enemy16.IsOnlyDamagedByPlayer = true;
 
-                    // The message stays on screen for 10000 ms, that is 10 seconds.
-                    GTA.UI.ShowSubtitle("Nuke Town Zombies Are Invading Grove Street!", 10000);
+                // The message stays on screen for 10000 ms, that is 10 seconds.
+                GTA.UI.ShowSubtitle("Nuke Town Zombies Are Invading Grove Street!", 10000);
             }
         }
     }
